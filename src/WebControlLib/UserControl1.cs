@@ -56,7 +56,7 @@ namespace WebControlLib
 		/// </summary>
 		public void Login(string cloudName, string username, string password, string securityToken, bool useHttps)
 		{
-			Uri cloud = new Uri((useHttps ? "https://" : "http://") + cloudName + "/");
+			string cloudUrl = (useHttps ? "https://" : "http://") + cloudName + "/";
 			string form = String.IsNullOrEmpty(securityToken)
 				? "username=" + Uri.EscapeDataString(username) + "&password=" + Uri.EscapeDataString(password)
 				: "token=" + Uri.EscapeDataString(securityToken);
@@ -65,8 +65,9 @@ namespace WebControlLib
 			cookies = new CookieContainer();
 			string reason = null;
 			for (int attempt = 1; attempt <= retries + 1; attempt++) {
-				writeLog("Login to " + cloud + ", attempt " + attempt);
+				writeLog("Login to " + cloudUrl + ", attempt " + attempt);
 				try {
+					Uri cloud = new Uri(cloudUrl);
 					HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new Uri(cloud, "login"));
 					request.Method = "POST";
 					request.ContentType = "application/x-www-form-urlencoded";
@@ -81,6 +82,10 @@ namespace WebControlLib
 					Uri page = new Uri(cloud, (saved != null && !String.IsNullOrEmpty(saved.Page)) ? saved.Page : CloudSettings.PageDefaultValue);
 					webBrowser.Navigate(page, null, null, "Cookie: " + cookies.GetCookieHeader(cloud) + "\r\n");
 					return;
+				} catch (UriFormatException e) {
+					reason = e.Message;
+					writeLog("Login failed: " + reason);
+					break;
 				} catch (WebException e) {
 					HttpWebResponse response = e.Response as HttpWebResponse;
 					reason = e.Message;

@@ -93,11 +93,14 @@ namespace MobileCloud.Tests
 		}
 
 		[Fact]
-		public void UnansweredLoginIsTriedAgainUpToTheSavedRetries()
+		public void UnansweredLoginIsTriedAgainUpToTheSavedRetriesAndABadCloudNameOnlyOnce()
 		{
 			string closed = "127.0.0.1:" + freePort();
 			Assert.Equal("Login", login(closed, "alice", "s3cret", true).Last());
 			Assert.Equal(3, log().Count(line => line.StartsWith("Login to http://" + closed + "/, attempt")));
+
+			Assert.Equal("Login", login("127.0.0.1:80x", "alice", "s3cret", true).Last());
+			Assert.Equal(2, log().Length);
 		}
 	}
 }

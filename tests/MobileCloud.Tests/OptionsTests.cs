@@ -17,13 +17,18 @@ namespace MobileCloud.Tests
 			return shown;
 		}
 
+		private static Control load(ICSharpCode.SharpDevelop.Gui.OptionPanel panel)
+		{
+			panel.LoadOptions();
+			return (Control)panel.Control;
+		}
+
 		[Fact]
 		public void CloudPageIsSavedEncryptedAndShownAgainAfterARestart()
 		{
 			using (Form window = Host.Start()) {
 				CloudSettingsPanel panel = new CloudSettingsPanel();
-				panel.LoadOptions();
-				Control page = (Control)panel.Control;
+				Control page = load(panel);
 				Host.Find<CheckBox>(page, "cloudSettingsChecbox").Checked = true;
 				Host.Type(page, "cloudNameBox", "127.0.0.1:8080");
 				Host.Type(page, "userBox", "alice");
@@ -37,9 +42,7 @@ namespace MobileCloud.Tests
 			Assert.DoesNotContain("s3cret", File.ReadAllText(Path.Combine(Host.SettingsFolder, "settings.xml")));
 
 			using (Host.Start(false)) {
-				CloudSettingsPanel panel = new CloudSettingsPanel();
-				panel.LoadOptions();
-				Control page = (Control)panel.Control;
+				Control page = load(new CloudSettingsPanel());
 				Assert.True(Host.Find<CheckBox>(page, "cloudSettingsChecbox").Checked);
 				Assert.Equal("127.0.0.1:8080", Host.Find<TextBox>(page, "cloudNameBox").Text);
 				Assert.Equal("alice", Host.Find<TextBox>(page, "userBox").Text);
@@ -54,8 +57,7 @@ namespace MobileCloud.Tests
 		{
 			using (Form window = Host.Start()) {
 				CloudSettingsPanel panel = new CloudSettingsPanel();
-				panel.LoadOptions();
-				Control page = (Control)panel.Control;
+				Control page = load(panel);
 				Host.Find<CheckBox>(page, "cloudSettingsChecbox").Checked = true;
 				Host.Find<RadioButton>(page, "securityTokenRadioButton").Checked = true;
 				Host.Type(page, "securityTokenTextBox", "tok-123");
@@ -65,9 +67,7 @@ namespace MobileCloud.Tests
 			Assert.DoesNotContain("tok-123", File.ReadAllText(Path.Combine(Host.SettingsFolder, "settings.xml")));
 
 			using (Host.Start(false)) {
-				CloudSettingsPanel panel = new CloudSettingsPanel();
-				panel.LoadOptions();
-				Control page = (Control)panel.Control;
+				Control page = load(new CloudSettingsPanel());
 				Assert.True(Host.Find<RadioButton>(page, "securityTokenRadioButton").Checked);
 				Assert.Equal("tok-123", Host.Find<TextBox>(page, "securityTokenTextBox").Text);
 			}
@@ -78,8 +78,7 @@ namespace MobileCloud.Tests
 		{
 			using (Form window = Host.Start()) {
 				AdvancedSettingsPanel panel = new AdvancedSettingsPanel();
-				panel.LoadOptions();
-				Control page = (Control)panel.Control;
+				Control page = load(panel);
 				Host.Find<CheckBox>(page, "advancedSettingsChecbox").Checked = true;
 				Host.Find<CheckBox>(page, "logBox").Checked = true;
 				Host.Find<CheckBox>(page, "tempImagesBox").Checked = true;
@@ -90,8 +89,7 @@ namespace MobileCloud.Tests
 
 			using (Form window = Host.Start(false)) {
 				AdvancedSettingsPanel panel = new AdvancedSettingsPanel();
-				panel.LoadOptions();
-				Control page = (Control)panel.Control;
+				Control page = load(panel);
 				Assert.True(Host.Find<CheckBox>(page, "logBox").Checked);
 				Assert.True(Host.Find<CheckBox>(page, "tempImagesBox").Checked);
 				Assert.Equal(WebControlLib.Settings.GeneralSettings.HttpRequestMaxRetriesDefaultValue.ToString(), Host.Find<TextBox>(page, "retriesBox").Text);
