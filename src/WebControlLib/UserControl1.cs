@@ -16,7 +16,6 @@ namespace WebControlLib
 	{
 		private System.ComponentModel.IContainer components;
 		private WebBrowser webBrowser;
-		private CookieContainer cookies = new CookieContainer();
 
 		public UserControl1()
 		{
@@ -62,7 +61,8 @@ namespace WebControlLib
 				: "token=" + Uri.EscapeDataString(securityToken);
 			GeneralSettings general = SettingsManager.General;
 			int retries = (general != null) ? general.HttpRequestMaxRetries : GeneralSettings.HttpRequestMaxRetriesDefaultValue;
-			cookies = new CookieContainer();
+			// A new container per login: the session of the last one is dropped.
+			CookieContainer cookies = new CookieContainer();
 			string reason = null;
 			for (int attempt = 1; attempt <= retries + 1; attempt++) {
 				writeLog("Login to " + cloudUrl + ", attempt " + attempt);
