@@ -147,6 +147,7 @@ namespace MobileCloud
             // Modal, and it receives this dialog instance.
             CloudAdvancedSettingsForm cloudAdvancedSettings = new CloudAdvancedSettingsForm(this);
             cloudAdvancedSettings.ShowDialog();
+            cloudAdvancedSettings.Dispose();
         }
 
         private void LoginButtonClick(object sender, EventArgs e)

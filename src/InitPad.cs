@@ -15,7 +15,6 @@ namespace MobileCloud
         public override void AfterWorkbenchCreated()
         {
             WorkbenchSingleton.Workbench.ActiveContentChanged += OnActiveContentChanged;
-            WorkbenchSingleton.Workbench.ActiveContentChanged += OnActiveContentChanged;
         }
 
         private void OnActiveContentChanged(object sender, EventArgs e)

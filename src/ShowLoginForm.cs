@@ -14,6 +14,7 @@ namespace MobileCloud
             LoginForm login = new LoginForm();
             // Modal, so the menu command blocks until the login window closes.
             login.ShowDialog();
+            login.Dispose();
         }
     }
 }
