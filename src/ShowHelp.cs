@@ -16,7 +16,7 @@ namespace MobileCloud
 			// directory, so moving the add-in DLL breaks the path.
 			string manualFile = "file:\\\\" + System.IO.Path.Combine(
 				System.IO.Path.GetDirectoryName(assemblyFile), "../help/RenvinixMobile.chm");
-			Help.ShowHelp((Control)MobileCloudPad.getAddinControl(), manualFile);
+			Help.ShowHelp(MobileCloudPad.getAddinControl(), manualFile);
 		}
 	}
 }
