@@ -16,7 +16,6 @@ namespace MobileCloud
 			if(msgResult == DialogResult.Yes) {
 				MobileCloudPad.getAddinControl().NavigateToHomePage();
 			}
-			return;
 		}
 	}
 }
